@@ -299,4 +299,12 @@ namespace FolderAnalyser
             return string.Format("{0}h {1}m {2}s", (int)t.TotalHours, t.Minutes, t.Seconds);
         }
     }
+
+    public class FileData
+    {
+        public string Name { get; set; }
+        public string Extension { get; set; }
+        public double SizeMB { get; set; }
+        public TimeSpan Duration { get; set; }
+    }
 }
