@@ -170,7 +170,9 @@ namespace FolderAnalyser
         {
             try
             {
-                Type shellAppType = Type.GetTypeFromProgID("Shell.Application");
+                // FOLDERANALYSER_SHELL names a stand-in type where there is no Windows Shell
+                string shellTypeName = Environment.GetEnvironmentVariable("FOLDERANALYSER_SHELL");
+                Type shellAppType = shellTypeName != null ? Type.GetType(shellTypeName, true) : Type.GetTypeFromProgID("Shell.Application");
                 dynamic shell = Activator.CreateInstance(shellAppType);
                 string folder = System.IO.Path.GetDirectoryName(filePath);
                 string fileName = System.IO.Path.GetFileName(filePath);
