@@ -64,7 +64,13 @@ namespace FolderAnalyser
                     treeExtensions.Nodes.Clear();
                     txtSummary.Clear();
 
-                    foundPaths = await Task.Run(() => Directory.GetFiles(fbd.SelectedPath, "*.*", SearchOption.AllDirectories));
+                    // Every file below dir, leaving out the folders that can't be read
+                    IEnumerable<string> ListFiles(string dir)
+                    {
+                        try { return Directory.GetFiles(dir, "*.*").Concat(Directory.GetDirectories(dir).SelectMany(ListFiles)); }
+                        catch (UnauthorizedAccessException) { return Enumerable.Empty<string>(); }
+                    }
+                    foundPaths = await Task.Run(() => ListFiles(fbd.SelectedPath).ToArray());
                     List<string> extensions = foundPaths.Select(p => Path.GetExtension(p).ToUpper().Trim('.'))
                                                         .Where(ext => !string.IsNullOrEmpty(ext))
                                                         .Distinct().ToList();
