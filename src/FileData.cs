@@ -135,7 +135,7 @@ namespace FolderAnalyser
             uiTimer.Tick += (s, ev) => {
                 progressBar1.Value = Math.Min(count, progressBar1.Maximum);
                 if (totalFiles > 0)
-                    lblPercentage.Text = string.Format("{0:0}% Completed", ((double)count / (double)totalFiles * 100.0));
+                    lblPercentage.Text = string.Format("{0:0}% Completed", ((double)count / totalFiles * 100.0));
                 RefreshUI();
             };
             uiTimer.Start();
@@ -185,10 +185,8 @@ namespace FolderAnalyser
                 dynamic shellFolder = shell.NameSpace(folder);
                 dynamic shellFile = shellFolder.ParseName(fileName);
 
-                string timeText = "";
-
                 // First try index 27 (Standard Duration)
-                timeText = shellFolder.GetDetailsOf(shellFile, 27);
+                string timeText = shellFolder.GetDetailsOf(shellFile, 27);
 
                 // If 27 is empty, try others
                 if (string.IsNullOrEmpty(timeText)) {
@@ -198,9 +196,9 @@ namespace FolderAnalyser
                     }
                 }
 
-                if (!string.IsNullOrEmpty((string)timeText))
+                if (!string.IsNullOrEmpty(timeText))
                 {
-                    string cleanTime = new string(((string)timeText).Where(c => char.IsDigit(c) || c == ':').ToArray());
+                    string cleanTime = new string(timeText.Where(c => char.IsDigit(c) || c == ':').ToArray());
                     TimeSpan ts;
                     if (TimeSpan.TryParse(cleanTime, out ts)) return ts;
                 }
